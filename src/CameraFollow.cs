@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class CameraFollow : MonoBehaviour {
+	public GameObject targetObject;
+	private float distanceToTarget;
+
+	// Use this for initialization
+	void Start () {
+		// The offset is fixed at start. Only x follows the target, while y and z keep their scene
+		// values.
+		distanceToTarget = transform.position.x - targetObject.transform.position.x;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		float targetObjectX = targetObject.transform.position.x;
+		Vector3 newCameraPosition = transform.position;
+		newCameraPosition.x = targetObjectX + distanceToTarget;
+		transform.position = newCameraPosition;
+	}
+}
