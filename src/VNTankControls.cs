@@ -148,6 +148,9 @@ public class VNTankControls : MonoBehaviour {
             winCheck();
 
             if (!dead && !win) {
+                //Drop an ammo box when ammo runs low, and advance its cooldown
+                BonusWeapon();
+                CheckTimeAmmoBox();
 
                 //maximum velocity for the jump
                 if (transform.eulerAngles.z > 20 && transform.eulerAngles.z < 90) {
@@ -542,9 +545,8 @@ public class VNTankControls : MonoBehaviour {
             restartAnimator.SetInteger("status", 1);
             GameObject.Find("dlg_restart_tanks_defeated").GetComponent<Text>().text = tanksDefeated.ToString();
             GameObject.Find("dlg_restart_coins").GetComponent<Text>().text = coins.ToString();
-            // Remaining enemies are counted live, so tanks already destroyed are not in this count
-            // before tanksDefeated is subtracted.
-            GameObject.Find("dlg_restart_tanks_lost").GetComponent<Text>().text = (GameObject.FindGameObjectsWithTag("enemy_gun").Length + GameObject.FindGameObjectsWithTag("enemy").Length - tanksDefeated).ToString();
+            // Remaining enemies are counted live: tanks already destroyed are not in this count.
+            GameObject.Find("dlg_restart_tanks_lost").GetComponent<Text>().text = (GameObject.FindGameObjectsWithTag("enemy_gun").Length + GameObject.FindGameObjectsWithTag("enemy").Length).ToString();
 
             dead = true;
         }
