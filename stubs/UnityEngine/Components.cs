@@ -30,13 +30,12 @@ namespace UnityEngine {
 
 	public class SpriteRenderer : Renderer { }
 
-	/// <summary>No simulation: AddForce changes the velocity by force x step / mass, and nothing moves the body.</summary>
+	/// <summary>No simulation: AddForce changes the velocity by force x step / mass (1), and nothing moves the body.</summary>
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
-		public float mass = 1;
 
 		public void AddForce (Vector2 force) {
-			velocity = new Vector2 (velocity.x + force.x * Time.deltaTime / mass, velocity.y + force.y * Time.deltaTime / mass);
+			velocity = new Vector2 (velocity.x + force.x * Time.deltaTime, velocity.y + force.y * Time.deltaTime);
 		}
 	}
 

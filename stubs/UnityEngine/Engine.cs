@@ -35,7 +35,7 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Runs an action as Unity runs script code: an exception is logged and counted, and the frame goes on.</summary>
-		public static void Safe (string what, Action action) {
+		internal static void Safe (string what, Action action) {
 			try {
 				action ();
 			} catch (Exception e) {
@@ -147,7 +147,6 @@ namespace UnityEngine {
 
 	public static class Time {
 		public const float deltaTime = 0.02f;
-		public static float time { get { return Engine.frame * deltaTime; } }
 	}
 
 	public static class Screen {

@@ -115,7 +115,6 @@ namespace UnityEngine {
 		internal override bool Gone { get { return destroyed || gameObject.Gone; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider2D collider { get { return GetComponent<Collider2D> (); } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return gameObject.GetComponent (type); }

@@ -52,9 +52,9 @@ namespace UnityEngine {
 	}
 
 	public struct Color {
-		public float r, g, b, a;
+		public float r, g, b;
 
-		public Color (float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1; }
+		public Color (float r, float g, float b) { this.r = r; this.g = g; this.b = b; }
 
 		public static Color green { get { return new Color (0, 1, 0); } }
 		public static Color red { get { return new Color (1, 0, 0); } }
