@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,17 @@ public abstract class Game : IDisposable {
 		Engine.Load (level);
 		Run ("frames 1");
 	}
+
+	/// <summary>What the screen trace shows while the commands run (sounds, ads, quitting have no other trace).</summary>
+	protected static string Watch (params string[] commands) {
+		var screen = new StringWriter ();
+		Engine.screen = screen;
+		Run (commands);
+		Engine.screen = null;
+		return screen.ToString ();
+	}
+
+	protected static Transform At (string name) { return GameObject.Find (name).transform; }
 
 	protected static T Get<T> (string name) where T : Component { return GameObject.Find (name).GetComponent<T> (); }
 }
