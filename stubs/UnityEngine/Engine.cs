@@ -77,7 +77,7 @@ namespace UnityEngine {
 		}
 
 		static void Phase (string method) {
-			foreach (MonoBehaviour b in Scripts ()) if (b.started && b) Call (b, method, null);
+			foreach (MonoBehaviour b in Scripts ()) if (b.started) Call (b, method, null);
 		}
 
 		/// <summary>One frame of 0.02 s; true when it loaded a level.</summary>
