@@ -23,12 +23,13 @@ public class EnemyHealthBar : MonoBehaviour
 				if (collider.gameObject.tag == "player_rocket") {
 						float damage = (float)collider.gameObject.GetComponent<Bullet> ().damageAmount;
 
-						// Damage applies only while health is above zero. A hit at zero or below
-						// marks the tank dead instead.
+						// Damage applies only while health is above zero, and health stops at zero.
+						// The hit that brings it to zero marks the tank dead.
 						if (enemyTank.health > 0) {
-								enemyTank.health = enemyTank.health - damage;
+								enemyTank.health = Mathf.Max (0, enemyTank.health - damage);
 								UpdateHealthBar ();
-						} else {
+						}
+						if (enemyTank.health <= 0) {
 								enemyTank.dead = true;
 						}
 				}

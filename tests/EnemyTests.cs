@@ -23,7 +23,7 @@ public class EnemyTests : Game {
 	}
 
 	[Fact]
-	public void EnemyDiesOnTheHitAfterZeroAndPaysWhenDestroyed () {
+	public void EnemyDiesOnTheHitThatEmptiesItsHealthAndPaysWhenDestroyed () {
 		Load ("Level1");
 		EnemyTank enemy = Get<EnemyTank> ("enemy1");
 		SpriteRenderer bar = At ("enemy1").FindChild ("HealthBar").GetComponent<SpriteRenderer> ();
@@ -31,11 +31,10 @@ public class EnemyTests : Game {
 		Assert.Equal (90, enemy.health);
 		Assert.Equal (0.9f, bar.transform.localScale.x, 3);
 		Assert.Equal (0.9f, bar.material.color.g, 3);
-		enemy.health = 10;
-		Run ("hit enemy1 homing_rocket(Clone)");
-		Assert.Equal (0, enemy.health);
-		Assert.False (enemy.dead);
+		enemy.health = 5;
 		Run ("hit enemy1 homing_rocket(Clone)", "frames 1");
+		Assert.Equal (0, enemy.health);
+		Assert.Equal (0, bar.transform.localScale.x);
 		Assert.True (enemy.dead);
 		Assert.Equal (1, enemy.animator.GetInteger ("status"));
 		Assert.Null (At ("enemy1").FindChild ("barrel"));

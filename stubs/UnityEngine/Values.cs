@@ -68,6 +68,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float Rad2Deg = 57.29578f;
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
+		public static float Max (float a, float b) { return Math.Max (a, b); }
 	}
 
 	public static class Random {
