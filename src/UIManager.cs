@@ -83,11 +83,12 @@ public class UIManager : MonoBehaviour {
     public void ExitGame() {
         var interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
         var adRequest = new AdRequest.Builder().Build();
+        // The ad loads in the background: it is shown once loaded, and the game quits when it is
+        // closed or fails to load.
+        interstitial.OnAdLoaded += (sender, args) => interstitial.Show();
+        interstitial.OnAdClosed += (sender, args) => Application.Quit();
+        interstitial.OnAdFailedToLoad += (sender, args) => Application.Quit();
         interstitial.LoadAd(adRequest);
-        if(interstitial.IsLoaded()) {
-            interstitial.Show();
-        }
-        Application.Quit();
     }
 
     public void ExitToMenu() {

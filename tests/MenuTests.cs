@@ -50,8 +50,7 @@ public class MenuTests : Game {
 	public void ExitShowsTheInterstitialAndQuits () {
 		Load ("Menu");
 		string screen = Watch ("click btnExit");
-		Assert.Contains ("interstitial requested", screen);
-		Assert.Contains ("interstitial shown", screen);
+		Assert.Contains ("interstitial requested\ninterstitial shown\nquit", screen.Replace ("\r", ""));
 		Assert.True (Engine.quit);
 	}
 }

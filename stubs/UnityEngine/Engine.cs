@@ -22,6 +22,8 @@ namespace UnityEngine {
 		internal static List<KeyValuePair<GameObject, int>> destroys = new List<KeyValuePair<GameObject, int>> ();
 		internal static string pending;
 		internal static int frame;
+		/// <summary>Work a stand-in does in the background (an ad's download); it finishes at the start of the next frame.</summary>
+		public static List<Action> background = new List<Action> ();
 		static List<Routine> routines = new List<Routine> ();
 
 		internal class Routine {
@@ -83,6 +85,10 @@ namespace UnityEngine {
 		/// <summary>One frame of 0.02 s; true when it loaded a level.</summary>
 		public static bool Frame () {
 			frame++;
+			foreach (Action done in background.ToList ()) {
+				background.Remove (done);
+				Safe ("background", done);
+			}
 			List<MonoBehaviour> fresh;
 			while ((fresh = Scripts ().Where (b => !b.started).ToList ()).Count > 0)
 				foreach (MonoBehaviour b in fresh) {

@@ -1,4 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity plug-in: no network; it keeps the banner's state and says on the screen what it does.
+using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -47,26 +48,29 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        // The stand-in's ad always arrives, so a failure handler is never kept or raised.
+        public event EventHandler<EventArgs> OnAdFailedToLoad { add { } remove { } }
 
         public InterstitialAd(string adUnitId)
         {
         }
 
+        /// <summary>The ad arrives in the background, at the start of the next frame.</summary>
         public void LoadAd(AdRequest request)
         {
-            loaded = true;
             Engine.Show("interstitial requested");
+            Engine.background.Add(() => {
+                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            });
         }
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
-
+        /// <summary>Nobody watches the stand-in's ad, so it closes as soon as it is shown.</summary>
         public void Show()
         {
             Engine.Show("interstitial shown");
+            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }
 }
