@@ -321,15 +321,16 @@ public class VNTankControls : MonoBehaviour {
 
 	/// <summary>
 	/// Fire needs both a bullet left in the "bullets" counter and a weapon count above zero inside
-	/// fireBullet. Only "bullets" is decremented here.
+	/// fireBullet. Only "bullets" is decremented here, and only when the weapon has a round to fire.
 	/// </summary>
 	private void Fire() {
 
         if (bullets > 0 && fire) {
             moving = true;
+            if (selectedWeaponNumber > 0)
+                bullets--;
             fireBullet();
 			fire = false;
-            bullets--;
 		}
 
 	}
@@ -346,7 +347,9 @@ public class VNTankControls : MonoBehaviour {
                 !buttonPanel4.HitTest(Input.mousePosition, Camera.main) &&
                 !wp1.HitTest(Input.mousePosition, Camera.main) &&
                 !wp2.HitTest(Input.mousePosition, Camera.main) &&
-                !wp3.HitTest(Input.mousePosition, Camera.main)) {
+                !wp3.HitTest(Input.mousePosition, Camera.main) &&
+                !wp4.HitTest(Input.mousePosition, Camera.main) &&
+                !btnPause.HitTest(Input.mousePosition, Camera.main)) {
             moving = true;
             shotIcon.renderer.enabled = true;
             initialPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -387,7 +390,9 @@ public class VNTankControls : MonoBehaviour {
                 !buttonPanel4.HitTest(Input.mousePosition, Camera.main) &&
                 !wp1.HitTest(Input.mousePosition, Camera.main) &&
                 !wp2.HitTest(Input.mousePosition, Camera.main) &&
-                !wp3.HitTest(Input.mousePosition, Camera.main)) {
+                !wp3.HitTest(Input.mousePosition, Camera.main) &&
+                !wp4.HitTest(Input.mousePosition, Camera.main) &&
+                !btnPause.HitTest(Input.mousePosition, Camera.main)) {
             moving = true;
 
             fireBullet();
@@ -465,9 +470,9 @@ public class VNTankControls : MonoBehaviour {
                 health -= damage;
 
                 //HealthBar
-                if (health >= 0) {
+                if (health > 0) {
                     UpdateHealthBar();
-                } else if (!dead) {
+                } else if (!dead && !win) {
                     transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y, 100);
                     ShowDialog(false);
                     PlayerPrefs.SetInt("total_coins", PlayerPrefs.GetInt("total_coins") + coins);
@@ -492,9 +497,10 @@ public class VNTankControls : MonoBehaviour {
         int layerMask = 1 << LayerMask.NameToLayer("Ground");
         grounded = Physics2D.Linecast(transform.position, groundCheckTransform.position, layerMask);
 
-        if (grounded) {
+        if (grounded && !dead && !win) {
             //Dead player
             ShowDialog(false);
+            PlayerPrefs.SetInt("total_coins", PlayerPrefs.GetInt("total_coins") + coins);
         }
 
     }

@@ -122,7 +122,7 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void DestroyingEveryEnemyWinsAndNextLoadsTheNextLevel () {
+	public void DestroyingEveryEnemyWinsForGoodAndNextLoadsTheNextLevel () {
 		PlayerPrefs.SetString ("level_unlock", "Level1");
 		Load ("Level1");
 		Run ("event enemy1 DestroyTank", "event enemy2 DestroyTank", "event enemy3 DestroyTank", "event enemy4 DestroyTank", "frames 2");
@@ -133,14 +133,20 @@ public class LevelTests : Game {
 		Assert.Equal ("Level2", PlayerPrefs.GetString ("next_level"));
 		Assert.Equal ("Level1,Level2", PlayerPrefs.GetString ("level_unlock"));
 		Assert.Equal (80, PlayerPrefs.GetInt ("total_coins"));
+		Get<VNTankControls> ("TankPlayer").health = 5;
+		Run ("hit TankPlayer bomb", "place TankPlayer -2 -1 180", "frames 1");
+		Assert.False (GameObject.Find ("dlg_restart"));
+		Assert.Equal (80, PlayerPrefs.GetInt ("total_coins"));
 		Run ("click victory_next");
 		Assert.Equal ("Level2", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void PauseStopsEverythingUntilContinue () {
+	public void PauseDoesNotAimAndStopsEverythingUntilContinue () {
 		Load ("Level1");
+		float aim = At ("barrel").eulerAngles.z;
 		Run ("click btnPause");
+		Assert.Equal (aim, At ("barrel").eulerAngles.z);
 		VNTankControls tank = Get<VNTankControls> ("TankPlayer");
 		Assert.True (tank.paused);
 		Assert.Equal (1, Get<Animator> ("dlg_paused").GetInteger ("status"));
@@ -203,11 +209,13 @@ public class LevelTests : Game {
 	}
 
 	[Fact]
-	public void OverturnedTankIsDefeatedAndTheDialogCountsTheEnemiesLeft () {
+	public void OverturnedTankIsDefeatedOnceBanksTheCoinsAndCountsTheEnemiesLeft () {
 		Load ("Level1");
 		Run ("event enemy1 DestroyTank", "event enemy2 DestroyTank", "frames 1", "place TankPlayer -2 -1 180", "frames 1");
 		Assert.True (Get<VNTankControls> ("TankPlayer").dead);
 		Assert.Equal ("2", Get<Text> ("dlg_restart_tanks_defeated").text);
 		Assert.Equal ("2", Get<Text> ("dlg_restart_tanks_lost").text);
+		Run ("frames 5");
+		Assert.Equal (20, PlayerPrefs.GetInt ("total_coins"));
 	}
 }
