@@ -21,7 +21,7 @@ public class EnemyHealthBar : MonoBehaviour
 		void OnTriggerEnter2D (Collider2D collider)
 		{
 				if (collider.gameObject.tag == "player_rocket") {
-						float damage = (float)collider.gameObject.GetComponent<Bullet> ().damageAmount;
+						float damage = collider.gameObject.GetComponent<Bullet> ().damageAmount;
 
 						// Damage applies only while health is above zero, and health stops at zero.
 						// The hit that brings it to zero marks the tank dead.

@@ -17,7 +17,7 @@ public class EnemyTank : MonoBehaviour
 		public int coins = 10;
 		public bool dead;
 	
-		private float shotTime2;
+		private float shotCountdown;
 		public bool isMove;
 		private GameObject target;
 		private int speedOfBullet = 500;
@@ -28,7 +28,7 @@ public class EnemyTank : MonoBehaviour
 		void Start ()
 		{
 				target = GameObject.Find ("TankPlayer");
-				shotTime2 = shotTime1;
+				shotCountdown = shotTime1;
 				gameObject.GetComponent<Animator> ();
 				vnTankControls = target.GetComponent<VNTankControls> ();
 				if (isMove) {
@@ -47,11 +47,11 @@ public class EnemyTank : MonoBehaviour
 										
 										// The first shot comes shotTime1 seconds after start, then
 										// one shot follows every shotTime1 seconds.
-										shotTime2 -= Time.deltaTime;
+										shotCountdown -= Time.deltaTime;
 						
-										if (shotTime2 <= 0) {
+										if (shotCountdown <= 0) {
 												fireBullet ();
-												shotTime2 = shotTime1;
+												shotCountdown = shotTime1;
 										}
 						
 										FindTarget ();
@@ -93,18 +93,15 @@ public class EnemyTank : MonoBehaviour
 				moving = true;
 				initialPosition = target.transform.position;
 				// Atan2 of barrel minus target points from target to barrel. Bullets travel along
-				// -right, so they head toward the target. 57.29578 converts radians to degrees.
-				double angle1 = Mathf.Atan2 (-initialPosition.y + barrel.transform.position.y, -initialPosition.x + barrel.transform.position.x);
-				angleInDegrees = (float)angle1;
-				angleInDegrees = 57.29578f * angleInDegrees;
+				// -right, so they head toward the target.
+				angleInDegrees = Mathf.Rad2Deg * Mathf.Atan2 (-initialPosition.y + barrel.transform.position.y, -initialPosition.x + barrel.transform.position.x);
 				barrel.transform.eulerAngles = new Vector3 (0, 0, angleInDegrees);
 		
 				if (moving && barrel != null) {		
 						movePosition = target.transform.position;
-						double angle = Mathf.Atan2 (barrel.transform.position.y - initialPosition.y, barrel.transform.position.x - initialPosition.x);
-						double angle2 = Mathf.Atan2 (barrel.transform.position.y - movePosition.y, barrel.transform.position.x - movePosition.x);
-						angleInDegrees = (float)(angle2 - angle);
-						angleInDegrees = 57.29578f * angleInDegrees;
+						float angle = Mathf.Atan2 (barrel.transform.position.y - initialPosition.y, barrel.transform.position.x - initialPosition.x);
+						float angle2 = Mathf.Atan2 (barrel.transform.position.y - movePosition.y, barrel.transform.position.x - movePosition.x);
+						angleInDegrees = Mathf.Rad2Deg * (angle2 - angle);
 						
 						barrel.transform.eulerAngles += new Vector3 (0, 0, angleInDegrees);
 						
