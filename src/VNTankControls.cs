@@ -353,30 +353,26 @@ public class VNTankControls : MonoBehaviour {
             moving = true;
             shotIcon.renderer.enabled = true;
             initialPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // The names are swapped: y2 holds the x offset and x2 the y offset, so Atan2(y, x)
-            // gives the angle from the barrel to the press.
-            var y2 = initialPosition.x - barrel.transform.position.x;
-            var x2 = initialPosition.y - barrel.transform.position.y;
-            double angle = Mathf.Atan2(x2, y2);
-            angleInDegrees = (float)angle;
-            angleInDegrees = Mathf.Rad2Deg * angleInDegrees;
+            // Atan2(dy, dx) gives the angle from the barrel to the press.
+            var dx = initialPosition.x - barrel.transform.position.x;
+            var dy = initialPosition.y - barrel.transform.position.y;
+            angleInDegrees = Mathf.Rad2Deg * Mathf.Atan2(dy, dx);
             barrel.transform.eulerAngles = new Vector3(0f, 0f, angleInDegrees);
         }
         if (moving && barrel) {
             movePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             shotIcon.transform.position = new Vector3(movePosition.x, movePosition.y, -5);
-            var y1 = barrel.transform.position.x -initialPosition.x;
-            var x1 = barrel.transform.position.y -initialPosition.y;
-            var y2 = barrel.transform.position.x - movePosition.x;
-            var x2 = barrel.transform.position.y - movePosition.y;
+            var dx1 = barrel.transform.position.x -initialPosition.x;
+            var dy1 = barrel.transform.position.y -initialPosition.y;
+            var dx2 = barrel.transform.position.x - movePosition.x;
+            var dy2 = barrel.transform.position.y - movePosition.y;
                 
             // The difference of the two angles is the rotation since last frame. For example, 30°
             // then 45° adds 15° to the barrel.
-            double angle1 = Mathf.Atan2(x1, y1);
-            double angle2 = Mathf.Atan2(x2, y2);
+            float angle1 = Mathf.Atan2(dy1, dx1);
+            float angle2 = Mathf.Atan2(dy2, dx2);
                 
-            angleInDegrees = (float)(angle2 - angle1);
-                    angleInDegrees = Mathf.Rad2Deg * angleInDegrees; 
+            angleInDegrees = Mathf.Rad2Deg * (angle2 - angle1);
             barrel.transform.eulerAngles += new Vector3(0f, 0f, angleInDegrees);
             // The current point becomes the reference for the next frame's delta.
             initialPosition = movePosition;
@@ -516,10 +512,10 @@ public class VNTankControls : MonoBehaviour {
 
             //Save the next level
             string level = "Level";
-            string mystring = Application.loadedLevelName;
+            string levelName = Application.loadedLevelName;
             // The next level number comes from the first digits in the scene name. For example
             // "Level7" gives "Level8". A scene name without digits makes match[0] throw.
-            MatchCollection match = Regex.Matches(mystring, @"\d+");
+            MatchCollection match = Regex.Matches(levelName, @"\d+");
             string value = match[0].Value;
             int toBeSaved = int.Parse(value) + 1;
             PlayerPrefs.SetString("next_level", level + toBeSaved);
@@ -534,10 +530,10 @@ public class VNTankControls : MonoBehaviour {
     }
 
     /** Show victory or defeat dialog missiong and with resume action.*/
-    void ShowDialog(bool winx) {
+    void ShowDialog(bool victory) {
         bullet_number_warning_Animator.SetInteger("status", 0);
 
-        if (winx) {
+        if (victory) {
             victoryDialog.SetActive(true);
             victoryAnimator.SetInteger("status", 1);
             GameObject.Find("dlg_victory_tanks_defeated").GetComponent<Text>().text = tanksDefeated.ToString();
@@ -587,7 +583,7 @@ public class VNTankControls : MonoBehaviour {
 
             if( GameObject.FindGameObjectsWithTag("enemy_gun").Length + GameObject.FindGameObjectsWithTag("enemy").Length > 3) { //Only if more than 3 enemies exist
 
-                var newobj = (GameObject) Instantiate(Resources.Load<GameObject>("AmmoBox"), new Vector3(transform.position.x+5, transform.position.y+10, 0), Quaternion.identity );
+                Instantiate(Resources.Load<GameObject>("AmmoBox"), new Vector3(transform.position.x+5, transform.position.y+10, 0), Quaternion.identity );
                 // Setting 1 starts the cooldown that CheckTimeAmmoBox advances.
                 ammoBoxTime = 1;
                 totalAmmoBox++;
